@@ -179,7 +179,9 @@ namespace LibraryTracker
                     filteredBooks.Add(b);
             }
             // Resetting to null first forces the grid to rebind, since reassigning the same list
-            // instance would not refresh the rows.
+            // instance would not refresh the rows; a fresh BindingContext drops the old currency
+            // manager, whose position can point past the end of the shrunk list.
+            dgv.BindingContext = new BindingContext();
             dgv.DataSource = null; 
             dgv.DataSource = filteredBooks; 
         }

@@ -25,6 +25,9 @@ namespace LibraryTracker
             this.books = books;
             this.students = students;
             this.loans = loans;
+            // A card of its own currency managers, so its combos do not follow the positions an
+            // earlier loans card left on the shared lists.
+            BindingContext = new BindingContext();
 
             dgv = new DataGridView { Dock = DockStyle.Bottom, Height = 200, ReadOnly = true, AutoGenerateColumns = true };
             dgv.DataSource = loans;
@@ -111,6 +114,9 @@ namespace LibraryTracker
                 // Only an open loan frees its book; deleting a returned loan leaves the status as
                 // it is.
                 if (loan.ReturnDate == null) loan.Book.Status = "Rafta";
+                // A fresh BindingContext drops the old currency manager, whose position can point
+                // past the end of the shrunk list.
+                dgv.BindingContext = new BindingContext();
                 dgv.DataSource = null;
                 dgv.DataSource = loans;
                 UpdateBookCombo();

@@ -148,7 +148,9 @@ namespace LibraryTracker
                     filteredStudents.Add(student);
             }
             // Clearing DataSource first makes the grid rebind, since setting it to the same list
-            // object again would not refresh the rows.
+            // object again would not refresh the rows; a fresh BindingContext drops the old
+            // currency manager, whose position can point past the end of the shrunk list.
+            dgv.BindingContext = new BindingContext();
             dgv.DataSource = null;
             dgv.DataSource = filteredStudents;
         }
