@@ -10,5 +10,7 @@ namespace LibraryTracker
         public string Author { get; set; }
         public int Year { get; set; }
         public string Status { get; set; }
+
+        public override string ToString() => Title;
     }
 }

@@ -8,5 +8,7 @@ namespace LibraryTracker
     {
         public string Name { get; set; }
         public string Number { get; set; }
+
+        public override string ToString() => Name;
     }
 }

@@ -24,7 +24,7 @@ namespace LibraryTracker
             // removing entries from the shared list.
             this.filteredStudents = new List<Student>(students);
 
-            dgv = new DataGridView { Dock = DockStyle.Top, ReadOnly = true, AutoGenerateColumns = true, Height = 200 };
+            dgv = new DataGridView { Dock = DockStyle.Bottom, ReadOnly = true, AutoGenerateColumns = true, Height = 200 };
             dgv.DataSource = filteredStudents;
 
             txtSearch = new TextBox { PlaceholderText = "Öğrencilerde Ara...", Top = 10, Left = 250, Width = 200 };
