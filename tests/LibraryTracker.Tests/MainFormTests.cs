@@ -1,0 +1,22 @@
+using System.IO;
+using Xunit;
+
+namespace LibraryTracker.Tests
+{
+    public class MainFormTests
+    {
+        [Fact]
+        public void SwitchingCardsKeepsTheSharedLists()
+        {
+            using var form = Ui.Open();
+            Ui.AddBook(form, "Dune", "Frank Herbert", "1965");
+            Ui.Click(form, "Öğrenciler");
+            Ui.ImportStudents(form, ".csv", path => File.WriteAllLines(path, new[] { "Ayşe Yılmaz,101" }));
+
+            Ui.Click(form, "Kitaplar");
+            Assert.Equal("Dune", ((Book)Ui.Grid(Ui.Card<BooksCard>(form)).Rows[0].DataBoundItem).Title);
+            Ui.Click(form, "Öğrenciler");
+            Assert.Equal("Ayşe Yılmaz", ((Student)Ui.Grid(Ui.Card<StudentsCard>(form)).Rows[0].DataBoundItem).Name);
+        }
+    }
+}
