@@ -7,6 +7,18 @@ namespace LibraryTracker.Tests
 {
     public class BooksCardTests
     {
+        /// <summary>
+        /// Two books on the shelf and a lent third one, the last row.
+        /// </summary>
+        static MainForm OpenWithThreeBooks()
+        {
+            var form = Ui.Open();
+            Ui.AddBook(form, "Dune", "Frank Herbert", "1965");
+            Ui.AddBook(form, "Sefiller", "Victor Hugo", "1862");
+            Ui.AddBook(form, "Nutuk", "Atatürk", "1927", 1);
+            return form;
+        }
+
         [Fact]
         public void AddsBooksAndRefusesAnEmptyFieldOrAYearThatIsNoNumber()
         {
@@ -26,11 +38,8 @@ namespace LibraryTracker.Tests
         [Fact]
         public void PicksARowUpdatesItAndDeletesTheLastRow()
         {
-            using var form = Ui.Open();
+            using var form = OpenWithThreeBooks();
             var books = Ui.Shared<Book>(form, "books");
-            Ui.AddBook(form, "Dune", "Frank Herbert", "1965");
-            Ui.AddBook(form, "Sefiller", "Victor Hugo", "1862");
-            Ui.AddBook(form, "Nutuk", "Atatürk", "1927", 1);
             var card = Ui.Card<BooksCard>(form);
             var grid = Ui.Grid(card);
 
@@ -53,10 +62,7 @@ namespace LibraryTracker.Tests
         [Fact]
         public void SearchesByTitleOrAuthorInAnyCaseAndColoursLentBooks()
         {
-            using var form = Ui.Open();
-            Ui.AddBook(form, "Dune", "Frank Herbert", "1965");
-            Ui.AddBook(form, "Sefiller", "Victor Hugo", "1862");
-            Ui.AddBook(form, "Nutuk", "Atatürk", "1927", 1);
+            using var form = OpenWithThreeBooks();
             var card = Ui.Card<BooksCard>(form);
             var grid = Ui.Grid(card);
             grid.Refresh();

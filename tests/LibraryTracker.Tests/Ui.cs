@@ -53,7 +53,8 @@ namespace LibraryTracker.Tests
         }
 
         /// <summary>
-        /// Imports the lines as a CSV file through the students card, which must be the one shown.
+        /// Imports a file that write makes at a temporary path with the given extension, through the
+        /// students card, which must be the one shown.
         /// </summary>
         public static void ImportStudents(MainForm form, string extension, Action<string> write)
         {
