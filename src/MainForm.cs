@@ -37,10 +37,12 @@ namespace LibraryTracker
 
         /// <summary>
         /// Clearing and creating a new card each time means cards keep no state beyond the shared
-        /// lists; an unknown name leaves the panel empty.
+        /// lists; an unknown name leaves the panel empty. The old card is disposed, not only
+        /// removed, so its window handles are released.
         /// </summary>
         void ShowCard(string card)
         {
+            for (int i = panelContent.Controls.Count - 1; i >= 0; i--) panelContent.Controls[i].Dispose();
             panelContent.Controls.Clear();
             UserControl uc = null;
 

@@ -10,7 +10,9 @@ namespace LibraryTracker.Tests
         {
             using var form = Ui.Open();
             Ui.AddBook(form, "Dune", "Frank Herbert", "1965");
+            var booksCard = Ui.Card<BooksCard>(form);
             Ui.Click(form, "Öğrenciler");
+            Assert.True(booksCard.IsDisposed);
             Ui.ImportStudents(form, ".csv", path => File.WriteAllLines(path, new[] { "Ayşe Yılmaz,101" }));
 
             Ui.Click(form, "Kitaplar");
