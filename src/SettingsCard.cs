@@ -41,7 +41,7 @@ namespace LibraryTracker
             btnAccentColor.Click += BtnAccentColor_Click;
 
             lblFont = new Label { Text = "Yazı Boyutu:", Top = 140, Left = 20, Width = 100 };
-            numFontSize = new NumericUpDown { Top = 140, Left = 130, Width = 90, Minimum = 8, Maximum = 24, Value = (decimal)10 };
+            numFontSize = new NumericUpDown { Top = 140, Left = 130, Width = 90, Minimum = 8, Maximum = 24, Value = 10 };
 
             btnSaveDefault = new Button { Text = "Varsayılanı Kaydet", Top = 180, Left = 20, Width = 120 };
             btnSaveDefault.Click += BtnSaveDefault_Click;
